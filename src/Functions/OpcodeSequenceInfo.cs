@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TorneTec.Hbc.Data;
 using System.Xml;
 using torneTec.EIF.Datahandler.Opcode;
+using torneTec.EIF.XmlImporter;
 
 namespace torneTec.EIF.Datahandler.Opcode.Functions
 {

@@ -8,6 +8,8 @@ using torneTec.EIF.Tools;
 
 namespace torneTec.EIF.Datahandler.Opcode.Generators
 {
+    using torneTec.EIF.Container;
+
     /// <summary>
     /// Generator for action objects; all parsing is left to OpcodeAction.Generate.
     /// </summary>

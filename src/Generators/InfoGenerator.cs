@@ -9,6 +9,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
     using TorneTec.Hbc.Data.Management;
     using torneTec.EIF.Datahandler.Opcode.Functions;
     using torneTec.EIF.Tools;
+    using torneTec.EIF.Container;
 
     /// <summary>
     /// Class for generating instances of opcode info objects

@@ -7,6 +7,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
     using TorneTec.Hbc.Data.Helpers.Generator;
     using torneTec.EIF.Datamanager.Function;
     using torneTec.EIF.Tools;
+    using torneTec.EIF.Container;
 
     /// <summary>
     /// Opcode generator.

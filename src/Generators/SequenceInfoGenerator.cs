@@ -9,6 +9,8 @@ using torneTec.EIF.Tools;
 
 namespace torneTec.EIF.Datahandler.Opcode.Generators
 {
+    using torneTec.EIF.Container;
+
     /// <summary>
     /// Generator that turns one sequence XML element into a sequence object, with its subsequences
     /// linked through the prepare, execute and post relations.
