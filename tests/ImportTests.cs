@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using TorneTec.Hbc.Data;
@@ -38,6 +39,33 @@ namespace torneTec.EIF.Datahandler.Opcode.Tests
             DataRecord sequence = host.Children("torneTec_EIF_Datahandler_Opcode_Sequence_Info", host.Root).Single();
             Assert.Equal("Call", sequence["Name"]);
             Assert.Equal("GenerateCall", sequence["ActionGenerate"]);
+        }
+
+        [Fact]
+        public void BigEndianGivesTheMaskBytesInReverseOrderOfLittle()
+        {
+            var little = new Host();
+            little.Import(Host.Xml(Description("Little", "")));
+            var big = new Host();
+            big.Import(Host.Xml(Description("Big", "")));
+
+            Assert.Equal(new byte[] { 0x34, 0x12 }, little.Children("torneTec_EIF_Datahandler_Opcode_Format", little.Root)[0]["Mask"]);
+            Assert.Equal(new byte[] { 0x12, 0x34 }, big.Children("torneTec_EIF_Datahandler_Opcode_Format", big.Root)[0]["Mask"]);
+        }
+
+        [Fact]
+        public void CodeWithUnknownFormatNameFails()
+        {
+            var host = new Host();
+            string code = "<Code><Name>X</Name><FormatName>Missing</FormatName><Code>0x1</Code></Code>";
+
+            Assert.Throws<ArgumentOutOfRangeException>(() => host.Import(Host.Xml(Description("Little", code))));
+        }
+
+        private static string Description(string endian, string code)
+        {
+            return "<Opcodes><Config Endian='" + endian + "' /><Format><Name>F</Name><Mask>0x1234</Mask><Size>16</Size>" +
+                   "<Actions><Prepare>P</Prepare></Actions></Format>" + code + "</Opcodes>";
         }
     }
 }
