@@ -17,6 +17,7 @@ namespace torneTec.EIF.Datahandler.Opcode
         public const string torneTec_EIF_Opcode_SubSequence_Element_Info_Prepare = "torneTec_EIF_Opcode_SubSequence_Element_Info_Prepare";
         public const string torneTec_EIF_Opcode_SubSequence_Element_Info_Execute = "torneTec_EIF_Opcode_SubSequence_Element_Info_Execute";
         public const string torneTec_EIF_Opcode_SubSequence_Element_Info_Post = "torneTec_EIF_Opcode_SubSequence_Element_Info_Post";
+        public const string torneTec_EIF_Datahandler_Opcode_Action = "torneTec_EIF_Datahandler_Opcode_Action";
         public const string torneTec_EIF_Datahandler_Opcode_Info = "torneTec_EIF_Datahandler_Opcode_Info";
         public const string torneTec_EIF_Datahandler_Opcode_Sequence_Info = "torneTec_EIF_Datahandler_Opcode_Sequence_Info";
         public const string torneTec_EIF_Datahandler_Sequence = "torneTec_EIF_Datahandler_Sequence";

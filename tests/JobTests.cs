@@ -52,6 +52,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Tests
             Assert.Equal(new[] { "LoadStore" }, generator.GenerateMultiple(1, actions).Select(a => ((DataRecord)a)["Action"]));
             Assert.Equal(new[] { "Load", "Store" }, generator.GenerateMultiple(1, actions.SelectNodes("A")).Select(a => ((DataRecord)a)["Action"]));
             Assert.Empty(generator.GenerateMultiple(1, 42));
+            Assert.Equal("torneTec_EIF_Datahandler_Opcode_Action", generator.ToString());
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
 
         public override string ToString()
         {
-            return OpcodeDefines.torneTec_EIF_Datahandler_Opcode_Info;
+            return OpcodeDefines.torneTec_EIF_Datahandler_Opcode_Action;
         }
 
     }
