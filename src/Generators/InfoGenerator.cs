@@ -106,11 +106,11 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
                 // based on the found parameter set
                 case 0: //three parameter opcode info extraction generator call
 
-                    // The argument order is fixed by ParameterSets: flags, then the XML data, then
-                    // the handle.
-                    Flags = (Container)args[0];
+                    // The argument order is fixed by ParameterSets: the handle, then the XML data,
+                    // then the flags.
+                    Handle = (Container)args[0];
                     Data = (XmlElement)args[1];
-                    Handle = (Container)args[2];
+                    Flags = (Container)args[2];
 
                     break;
                 // Only preset 0 exists now. Any new entry in ParameterSets also needs a case here.
@@ -118,7 +118,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
                     return null;
             }
 
-            return OpcodeInfo.Generate(Flags, Data, Handle);
+            return OpcodeInfo.Generate(Handle, Data, Flags);
         }
 
         /// <summary>

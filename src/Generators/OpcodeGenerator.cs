@@ -41,12 +41,10 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
 
         public OpcodeGenerator(IList args)
         {
-            // The first argument is stored as Flags and the second as Handle. Initialize then
-            // receives them in that order as (Handle, Flags).
-            Container Flags = (Container)args[0];
-            Container Handle = (Container)args[1];
+            Container Handle = (Container)args[0];
+            Container Flags = (Container)args[1];
 
-            Initialize(Flags, Handle);
+            Initialize(Handle, Flags);
         }
 
         #endregion
