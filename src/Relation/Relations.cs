@@ -92,7 +92,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Relation
         /// <param name="args"></param>
         /// <returns></returns>
         [RelationAccessorProvider("torneTec_EIF_Datahandler_Opcode_Format")]
-        public static IRelationAccessor OpcodeFromatRelation(IInitializationInfo initInfo, IList args)
+        public static IRelationAccessor OpcodeFormatRelation(IInitializationInfo initInfo, IList args)
         {
             // The format relation is distinct from the action relation, although both are keyed by
             // opcode.
@@ -106,24 +106,20 @@ namespace torneTec.EIF.Datahandler.Opcode.Relation
         /// <param name="args"></param>
         /// <returns></returns>
         [RelationAccessorProvider("torneTec_EIF_Datahandler_Opcode_Info")]
-        public static IRelationAccessor SWModuleOccurrenceParameter(IInitializationInfo initInfo, IList args)
+        public static IRelationAccessor OpcodeInfoRelation(IInitializationInfo initInfo, IList args)
         {
-            // The method name does not match the id; registration goes only by the attribute
-            // string, so renaming the method has no effect.
             return initInfo.Access.DataAspect.GetRelationAccessor1("torneTec_EIF_Opcode_Info", args);
         }
 
         /// <summary>
-        /// specifies assignment of segments to opcode
+        /// specifies assignment of prepare actions to opcode
         /// </summary>
         /// <param name="initInfo"></param>
         /// <param name="args"></param>
         /// <returns></returns>
         [RelationAccessorProvider("torneTec_EIF_Datahandler_Opcode_Action_Prepare")]
-        public static IRelationAccessor SegmentRelation(IInitializationInfo initInfo, IList args)
+        public static IRelationAccessor OpcodeActionPrepareRelation(IInitializationInfo initInfo, IList args)
         {
-            // As with the opcode info relation, the method name and summary differ from the id.
-            // The attribute string is what gets registered.
             return initInfo.Access.DataAspect.GetRelationAccessor1("torneTec_EIF_Opcode_Action_Prepare", args);
         }
 
