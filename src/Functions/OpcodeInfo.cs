@@ -196,7 +196,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Functions
             // The mask is spread over bitsize bits in the byte and bit order given by the flags.
             // For example, a mask of 0xFC00 with a size of 16 gives two bytes whose order depends
             // on LSBFirst or MSBFirst.
-            IList<byte> absoluteMask = new List<byte>(BitHandler.ConvertValueU(mask, (uint)0, (uint)0, (uint)bitsize, hflags));
+            IList<byte> absoluteMask = new List<byte>(BitHandler.ConvertValueU(mask, 0, 0, (uint)bitsize, hflags));
 
             // The size is stored as a byte, so only values from 0 to 255 keep their value.
             return admin.Generate(Name,
@@ -220,7 +220,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Functions
             Dictionary<string, List<string>> sectionFlags = XMLImporter.GetXMLContent(xElement, torneTec_EIF_Opcode_FlagsType);
             // Opcode flags start from the flags already in the container. Each listed name is
             // OR-ed in, so repeats are harmless.
-            Flags OpcodeFlags = (Flags)flags.Get<Flags>();
+            Flags OpcodeFlags = flags.Get<Flags>();
             foreach (string flag in sectionFlags["Flags"])
             {
                 // Unknown flag names are skipped without an error.
@@ -383,7 +383,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Functions
                 // The opcode code is converted in the same way as a format mask, using the
                 // format's bit size, so both have the same byte length and order.
                 ulong mask = (ulong)Action.Action.ProcessAction(functionProcessor, Code);
-                IList<byte> absoluteMask = new List<byte>(BitHandler.ConvertValueU(mask, (uint)0, (uint)0, (uint)bitsize, hflags));
+                IList<byte> absoluteMask = new List<byte>(BitHandler.ConvertValueU(mask, 0, 0, bitsize, hflags));
                 #endregion
 
                 return infoAdmin.Generate(Name,

@@ -135,13 +135,13 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
         /// </summary>
         /// <param name="args"></param>
         /// <returns></returns>
-        public override System.Collections.Generic.IEnumerable<IObjectBase> GenerateMultiple1(int n, IList args)
+        public override IEnumerable<IObjectBase> GenerateMultiple1(int n, IList args)
         {
             List<IObjectBase> ConfigInfos = new List<IObjectBase>();
 
             // The same args are evaluated n times, so each entry is produced independently. An
             // invalid schema yields n nulls, and n ≤ 0 yields an empty list.
-            for (int i = 0; i < (n); i++)
+            for (int i = 0; i < n; i++)
             {
                 ConfigInfos.Add(Generate1(args));
             }

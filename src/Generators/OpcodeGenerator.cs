@@ -64,7 +64,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
             IRelationAccessor iClientMemory = Handle.Get<IRelationAccessor>("torneTec_EIF_Datahandler_Memory");
 
             // Cloned so that adding the memory accessor leaves the caller's handle untouched.
-            Container ContainerSegmentable = (Container)Handle.Clone();
+            Container ContainerSegmentable = Handle.Clone();
             ContainerSegmentable.Add("torneTec_EIF_Segmentable", typeof(IRelationAccessor), iClientMemory);
 
             // The relation evaluates against the current Address field on each query, not a value
@@ -119,7 +119,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
 
             // Exactly one containing memory node is required. None or several are treated as an
             // error.
-            if ((1) != OpcodeContainers.Count)
+            if (1 != OpcodeContainers.Count)
             {
                 // return explicit specified error object if auto-applied model information can't be found
                 return iEnErrorReturn;

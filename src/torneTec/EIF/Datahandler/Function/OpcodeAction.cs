@@ -67,9 +67,7 @@ namespace torneTec.EIF.Datahandler.Function
         {
             // Only the element's inner text is used. Attributes and the child structure are
             // dropped before the string overload runs.
-            string sAction = Action.InnerText;
-
-            return Generate(sAction, iGenOpcodeAction);
+            return Generate(Action.InnerText, iGenOpcodeAction);
         }
 
         public static IObjectBase Generate(string Action, IGenerator<IObjectBase> iGenOpcodeAction)
