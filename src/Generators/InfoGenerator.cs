@@ -30,7 +30,7 @@ namespace torneTec.EIF.Datahandler.Opcode.Generators
         IGenerator<IObjectBase> iGenClientdSPACEEIFOpcodeFormat;
 
         /// <summary>
-        /// consctructor
+        /// constructor
         /// </summary>
         /// <param name="dataKernel"></param>
         /// <param name="dataManagement"></param>
